@@ -358,6 +358,7 @@ namespace FineBytes.MEX.ExplorerDemo
             this.mniCheckBoxes.Click += new System.EventHandler(this.mniCheckBoxes_Click);
             this.mniShowFoldersFirst.Index = 6;
             this.mniShowFoldersFirst.Text = "Show Folders First";
+            this.mniShowFoldersFirst.Click += new System.EventHandler(this.mniShowFoldersFirst_Click);
             this.mniNavigate.Index = 3;
             this.mniNavigate.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
             this.mniUp,
@@ -406,7 +407,7 @@ namespace FineBytes.MEX.ExplorerDemo
             this.menuItem1.Text = "Test";
             this.Status.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)
             | System.Windows.Forms.AnchorStyles.Right)));
-            this.Status.Dock = System.Windows.Forms.DockStyle.None;
+            this.Status.Dock = System.Windows.Forms.DockStyle.Bottom;
             this.Status.Location = new System.Drawing.Point(0, 315);
             this.Status.Name = "Status";
             this.Status.Size = new System.Drawing.Size(648, 22);
@@ -426,6 +427,7 @@ namespace FineBytes.MEX.ExplorerDemo
             this.driveExplorer1.PopulateInDesignMode = true;
             this.driveExplorer1.Size = new Size(648, 22);
             this.driveExplorer1.TabIndex = 3;
+            this.driveExplorer1.FolderChanged += new System.EventHandler(this.driveExplorer1_FolderChanged);
             this.fileExplorer1.AllowArchiveNavigation = true;
             this.fileExplorer1.AllowColumnReorder = true;
             this.fileExplorer1.AllowDelete = true;
@@ -637,6 +639,7 @@ namespace FineBytes.MEX.ExplorerDemo
             mniGridLines.Checked = fileExplorer1.GridLines;
             mniFullRowSelect.Checked = fileExplorer1.FullRowSelect;
             mniMarkSelectedCol.Checked = fileExplorer1.MarkSelectedColumn;
+            mniShowFoldersFirst.Checked = fileExplorer1.ShowFoldersFirst;
 
             Status.Text = driveExplorer1.Path;
             // Unlocking comes last so the list is filled once, with the settings already in place,
@@ -766,6 +769,12 @@ namespace FineBytes.MEX.ExplorerDemo
         {
             mniMarkSelectedCol.Checked = !mniMarkSelectedCol.Checked;
             fileExplorer1.MarkSelectedColumn = mniMarkSelectedCol.Checked;
+        }
+
+        private void mniShowFoldersFirst_Click(object sender, EventArgs e)
+        {
+            mniShowFoldersFirst.Checked = !mniShowFoldersFirst.Checked;
+            fileExplorer1.ShowFoldersFirst = mniShowFoldersFirst.Checked;
         }
 
         private void mniFolderMask_Click(object sender, EventArgs e)
