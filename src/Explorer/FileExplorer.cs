@@ -394,7 +394,7 @@ namespace FineBytes.MEX.Explorer
 
         /// <summary>
         /// Fills the list: the filtered items, folders first while ShowFoldersFirst, then in the
-        /// SortBy column's order, with the ".." item on top everywhere but the Desktop.
+        /// SortBy column's order, then by name, with the ".." item on top everywhere but the Desktop.
         /// </summary>
         private void Populate()
         {
@@ -408,11 +408,13 @@ namespace FineBytes.MEX.Explorer
             {
                 sorted = sorted.ThenByDescending(i => i.Key(sortBy.Index));
             }
-            List<ExplorerItem> items = sorted.ToList();
+            List<ExplorerItem> items = sorted.ThenBy(i => i.Name).ToList();
             if (filter.ShowFolderUp && !CurrentFolder.IsDesktopFolder())
             {
                 items.Insert(0, new ExplorerItem("..", folder, true, false, 0, DateTime.MinValue, FileAttributes.Directory) { IsUp = true });
             }
+            // A refill of the same folder keeps the selection.
+            HashSet<string> selected = new HashSet<string>(SelectedItems.Select(i => i.FullPath));
             ExplorerColumn[] shown = columns.All.Where(c => c.Visible).ToArray();
             int tinted = markSelectedColumn ? Array.IndexOf(shown, sortBy) : -1;
             BeginUpdate();
@@ -437,6 +439,7 @@ namespace FineBytes.MEX.Explorer
                     row.SubItems[tinted].BackColor = Color.FromArgb(247, 247, 247);
                 }
                 base.Items.Add(row);
+                row.Selected = selected.Contains(item.FullPath);
             }
             EndUpdate();
         }
