@@ -1,5 +1,5 @@
-// App.cs: MainForm started as the program starts it, on a Desktop and folders of the test's own,
-// with the ways a person works it: menus, dialogs, double-clicks.
+// App.cs: MainForm started as the program starts it, on a Desktop of the test's own, worked as a
+// person works it: menus, dialogs, double-clicks.
 
 using System;
 using System.Collections.Generic;
@@ -24,25 +24,21 @@ namespace FineBytes.MEX.ExplorerDemo.Tests
         public readonly DriveExplorer Drives;
         public readonly StatusBar Status;
 
-        /// <summary>
-        /// Makes Root with a Desktop (Mono's Desktop follows XDG_DESKTOP_DIR), then opens the form.
-        /// </summary>
         public App(params string[] desktopContents)
         {
-            Desktop = Path.Combine(Root, "Desktop");
+            // Mono's Desktop follows XDG_DESKTOP_DIR.
+            Desktop = Make(Path.Combine(Root, "Desktop"), desktopContents);
             Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", Desktop);
-            Make(Desktop, desktopContents);
             Form = new MainForm();
             Form.Show();
-            Application.DoEvents();
             Explorer = Form.Controls.OfType<FileExplorer>().Single();
             Drives = Form.Controls.OfType<DriveExplorer>().Single();
             Status = Form.Controls.OfType<StatusBar>().Single();
         }
 
         /// <summary>
-        /// Makes a folder with the given files ("a.txt"), folders ("sub/") and files in folders
-        /// ("sub/b.txt"), each file holding its own name; returns the folder's full path.
+        /// Makes the folder with files ("a.txt", holding their names), folders ("sub/") and files
+        /// in folders ("sub/b.txt").
         /// </summary>
         public static string Make(string folder, params string[] names)
         {
@@ -86,10 +82,13 @@ namespace FineBytes.MEX.ExplorerDemo.Tests
             return (MenuItem)menu;
         }
 
+        /// <summary>
+        /// Opens the item's menu, then clicks it.
+        /// </summary>
         public void Click(string path)
         {
             MenuItem item = Menu(path);
-            if (item.Parent is MenuItem) Protected(item.Parent, "OnPopup", EventArgs.Empty);
+            Protected(item.Parent, "OnPopup", EventArgs.Empty);
             item.PerformClick();
             Application.DoEvents();
         }
@@ -117,8 +116,8 @@ namespace FineBytes.MEX.ExplorerDemo.Tests
         }
 
         /// <summary>
-        /// Runs the action and answers each dialog it opens: a text box gets the text, a list
-        /// selects it, then OK; null cancels. Returns the dialogs' captions.
+        /// Runs the action and answers each dialog it opens: the text goes into its text box or is
+        /// chosen in its list, then OK; null cancels. Returns the dialogs' captions.
         /// </summary>
         public static string[] Answer(string text, Action action)
         {
@@ -129,35 +128,19 @@ namespace FineBytes.MEX.ExplorerDemo.Tests
                 Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && !dialogs.Contains(f));
                 if (dialog == null) return;
                 dialogs.Add(dialog);
-                List<Control> controls = All(dialog).ToList();
-                foreach (TextBox box in controls.OfType<TextBox>()) box.Text = text;
-                foreach (ListBox list in controls.OfType<ListBox>())
+                foreach (Control control in dialog.Controls)
                 {
-                    list.SelectedIndex = list.Items.Cast<object>().Select(o => o.ToString()).ToList().IndexOf(text);
+                    if (control is TextBox) control.Text = text;
+                    if (control is ListBox) ((ListBox)control).SelectedItem = Enum.Parse(typeof(SpecialFolder), text);
                 }
-                Button ok = controls.OfType<Button>().FirstOrDefault(b => b.DialogResult == DialogResult.OK);
-                if (text == null || ok == null)
-                {
-                    dialog.DialogResult = DialogResult.Cancel;
-                }
-                else
-                {
-                    ok.PerformClick();
-                }
+                Button ok = dialog.Controls.OfType<Button>().FirstOrDefault(b => b.DialogResult == DialogResult.OK);
+                if (text == null || ok == null) dialog.DialogResult = DialogResult.Cancel;
+                else ok.PerformClick();
             };
             timer.Start();
             action();
             timer.Dispose();
             return dialogs.Select(f => f.Text).ToArray();
-        }
-
-        public static IEnumerable<Control> All(Control parent)
-        {
-            foreach (Control child in parent.Controls)
-            {
-                yield return child;
-                foreach (Control grandChild in All(child)) yield return grandChild;
-            }
         }
 
         [DllImport("libc")]
@@ -166,28 +149,18 @@ namespace FineBytes.MEX.ExplorerDemo.Tests
         [DllImport("libc")]
         private static extern int dup2(int fd, int fd2);
 
-        [DllImport("libc")]
-        private static extern int close(int fd);
-
         /// <summary>
         /// What native code (the shell32 stand-in) prints on standard output while the action runs.
         /// </summary>
         public static string Output(Action action)
         {
-            string file = Path.GetTempFileName();
-            using (FileStream stream = File.OpenWrite(file))
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            int saved = dup(1);
+            using (FileStream stream = File.Create(file))
             {
-                int saved = dup(1);
                 dup2((int)stream.SafeFileHandle.DangerousGetHandle(), 1);
-                try
-                {
-                    action();
-                }
-                finally
-                {
-                    dup2(saved, 1);
-                    close(saved);
-                }
+                action();
+                dup2(saved, 1);
             }
             string text = File.ReadAllText(file);
             File.Delete(file);
@@ -196,7 +169,6 @@ namespace FineBytes.MEX.ExplorerDemo.Tests
 
         public void Dispose()
         {
-            Form.Close();
             Form.Dispose();
             Directory.Delete(Root, true);
         }

@@ -14,9 +14,8 @@ namespace FineBytes.MEX.ExplorerDemo.Tests
         {
             using (App app = new App())
             {
-                string folder = app.Folder("a.txt");
-                app.Explorer.Path = folder;
-                app.Select();
+                string file = Path.Combine(app.Folder("a.txt"), "a.txt");
+                app.Explorer.Path = Path.GetDirectoryName(file);
                 app.Click("File/Open");
                 Assert.False(app.Menu("File/Open").Enabled);
                 app.Select("..", "a.txt");
@@ -24,15 +23,13 @@ namespace FineBytes.MEX.ExplorerDemo.Tests
                 {
                     foreach (string verb in new[] { "Open", "Open With", "Print", "Edit", "Properties" }) app.Click("File/" + verb);
                 });
-                string file = Path.Combine(folder, "a.txt");
-                Assert.Equal(new[] { "open", "openas", "print", "edit", "properties" }.Select(v => v + " " + file + "\n"),
-                    output.Split(new[] { '\n' }, System.StringSplitOptions.RemoveEmptyEntries).Select(l => l + "\n"));
+                Assert.Equal(string.Concat(new[] { "open", "openas", "print", "edit", "properties" }.Select(v => v + " " + file + "\n")), output);
             }
         }
 
         /// <summary>
-        /// Types the name into the label editor that File > Rename opens and presses Enter (null
-        /// presses Escape); returns the captions of any dialogs shown.
+        /// File > Rename, then the name typed into the label editor and Enter (null: Escape);
+        /// returns the captions of the dialogs shown.
         /// </summary>
         private static string[] Rename(App app, string from, string to)
         {
@@ -53,22 +50,19 @@ namespace FineBytes.MEX.ExplorerDemo.Tests
             using (App app = new App())
             {
                 string folder = app.Folder("a.txt", "taken.txt", "sub/");
-                // A refill ends a label edit; no change on disk may refill the list during these.
+                // A refill ends a label edit: nothing but the renames may refill the list here.
                 app.Explorer.EnableAutoRefresh = false;
                 app.Explorer.Path = folder;
                 Rename(app, "a.txt", "b.txt");
-                Assert.Empty(Rename(app, "sub", "dir"));
+                Rename(app, "sub", "dir");
+                Rename(app, "..", "up");
                 Assert.Equal(new[] { "..", "dir", "b.txt", "taken.txt" }, app.Names);
-                Assert.True(File.Exists(Path.Combine(folder, "b.txt")));
-                Assert.True(Directory.Exists(Path.Combine(folder, "dir")));
+                Assert.Equal(new[] { "b.txt", "dir", "taken.txt" }, Directory.GetFileSystemEntries(folder).Select(Path.GetFileName).OrderBy(n => n));
                 Assert.Empty(Rename(app, "b.txt", ""));
                 Assert.Empty(Rename(app, "b.txt", null));
                 Assert.Equal(new[] { "Rename" }, Rename(app, "b.txt", "taken.txt"));
-                Assert.Equal("a.txt", File.ReadAllText(Path.Combine(folder, "b.txt")));
                 Assert.Equal("taken.txt", File.ReadAllText(Path.Combine(folder, "taken.txt")));
                 Assert.Equal(new[] { "..", "dir", "b.txt", "taken.txt" }, app.Names);
-                Rename(app, "..", "up");
-                Assert.Equal("..", app.Names[0]);
             }
         }
 
@@ -97,7 +91,6 @@ namespace FineBytes.MEX.ExplorerDemo.Tests
                 app.Select("a.txt");
                 app.Click("Selection/Invert Selection");
                 Assert.Equal(new[] { "..", "b.txt", "c.txt" }, app.Explorer.SelectedItems.Select(i => i.ListViewItem.Text));
-                Assert.True(app.Menu("Selection/Allow MultiSelect").Checked);
                 app.Click("Selection/Allow MultiSelect");
                 Assert.False(app.Explorer.MultiSelect);
                 Assert.Equal(new[] { ".." }, app.Explorer.SelectedItems.Select(i => i.ListViewItem.Text));

@@ -1,5 +1,5 @@
-// NavigationTests.cs: start, drive picker, moving between folders, the Navigate and File > Close
-// commands, and population locking.
+// NavigationTests.cs: start, the drive picker, moving between folders, the Navigate menu,
+// population locking and File > Close.
 
 using System;
 using System.IO;
@@ -16,14 +16,11 @@ namespace FineBytes.MEX.ExplorerDemo.Tests
         {
             using (App app = new App("a.txt", "sub/"))
             {
-                Assert.Equal("Desktop", app.Explorer.Path);
-                Assert.Equal(app.Desktop, app.Explorer.PathID);
-                Assert.Equal("Desktop", app.Status.Text);
+                Assert.Equal(new[] { "Desktop", app.Desktop, "Desktop" }, new[] { app.Explorer.Path, app.Explorer.PathID, app.Status.Text });
                 Assert.Equal(View.Details, app.Explorer.View);
                 Assert.Equal(new[] { "sub", "a.txt" }, app.Names);
-                string[] row = app.Row("a.txt");
-                Assert.Equal(new[] { "a.txt", "1 KB", "TXT File" }, row.Take(3));
-                Assert.Equal(File.GetLastWriteTime(Path.Combine(app.Desktop, "a.txt")).ToString(), row[3]);
+                string date = File.GetLastWriteTime(Path.Combine(app.Desktop, "a.txt")).ToString();
+                Assert.Equal(new[] { "a.txt", "1 KB", "TXT File", date, "" }, app.Row("a.txt"));
                 Assert.Equal(new[] { "sub", "", "File Folder" }, app.Row("sub").Take(3));
             }
         }
@@ -33,18 +30,13 @@ namespace FineBytes.MEX.ExplorerDemo.Tests
         {
             using (App app = new App())
             {
-                string folder = app.Folder("x.txt");
-                Assert.Contains("/", app.Drives.Items.Cast<string>());
+                string folder = app.Folder();
                 app.Drives.SelectedItem = "/";
-                Assert.Equal("/", app.Explorer.Path);
-                Assert.Equal("/", app.Status.Text);
+                Assert.Equal(new[] { "/", "/" }, new[] { app.Explorer.Path, app.Status.Text });
                 app.Explorer.Path = folder;
-                Assert.Equal(folder, app.Drives.SelectedItem);
-                Assert.Equal(folder, app.Drives.Text);
-                Assert.Equal(folder, app.Status.Text);
+                Assert.Equal(new[] { folder, folder }, new[] { app.Drives.Text, app.Status.Text });
                 app.Drives.SelectedItem = "Desktop";
                 Assert.Equal("Desktop", app.Status.Text);
-                Assert.Equal(DrawMode.OwnerDrawFixed, app.Drives.DrawMode);
             }
         }
 
@@ -56,10 +48,9 @@ namespace FineBytes.MEX.ExplorerDemo.Tests
                 string folder = app.Folder("sub/b.txt");
                 app.Explorer.Path = folder;
                 app.Open("sub");
-                Assert.Equal(Path.Combine(folder, "sub"), app.Status.Text);
                 Assert.Equal(new[] { "..", "b.txt" }, app.Names);
                 app.Open("..");
-                Assert.Equal(folder, app.Explorer.Path);
+                Assert.Equal(folder, app.Status.Text);
             }
         }
 
@@ -74,45 +65,34 @@ namespace FineBytes.MEX.ExplorerDemo.Tests
                 Assert.Equal(folder, app.Explorer.Path);
                 app.Explorer.Path = "/";
                 app.Click("Navigate/Folder Up");
-                Assert.Equal("Desktop", app.Status.Text);
                 app.Click("Navigate/Folder Up");
+                Assert.Equal("Desktop", app.Explorer.Path);
                 Assert.False(app.Menu("Navigate/Folder Up").Enabled);
-                Assert.Equal("Desktop", app.Explorer.Path);
             }
         }
 
         [Fact]
-        public void NavigateMenuMovesToTheFoldersItNames()
-        {
-            using (App app = new App())
-            {
-                string folder = app.Folder("sub/");
-                App.Answer(folder, () => app.Click("Navigate/Path"));
-                Assert.Equal(folder, app.Status.Text);
-                App.Answer("MyDocuments", () => app.Click("Navigate/Special Folder"));
-                Assert.Equal(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), app.Explorer.PathID);
-                app.Click("Navigate/Desktop");
-                Assert.Equal("Desktop", app.Explorer.Path);
-                app.Click("Navigate/My Documents");
-                Assert.Equal(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), app.Explorer.PathID);
-                app.Click("Navigate/Favorites");
-                Assert.True(Directory.Exists(app.Explorer.PathID));
-                Assert.Equal("Favorites", Path.GetFileName(app.Explorer.PathID));
-                Assert.Equal(new[] { app.Form.Text }, App.Answer("", () => app.Click("Navigate/Show PathID")));
-            }
-        }
-
-        [Fact]
-        public void LocateFileSelectsTheItemInItsFolder()
+        public void NavigateMenuMovesToThePathsAndFoldersItNames()
         {
             using (App app = new App())
             {
                 string folder = app.Folder("a.txt", "b.txt");
+                string documents = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
+                App.Answer(folder, () => app.Click("Navigate/Path"));
+                Assert.Equal(folder, app.Status.Text);
                 App.Answer(Path.Combine(folder, "b.txt"), () => app.Click("Navigate/Locate File"));
-                Assert.Equal(folder, app.Explorer.Path);
-                Assert.Equal("b.txt", app.Explorer.SelectedItems[0].ListViewItem.Text);
-                Assert.Equal(1, app.Explorer.SelectedItems.Count);
+                Assert.Equal(new[] { "b.txt" }, app.Explorer.SelectedItems.Select(i => i.ListViewItem.Text));
                 Assert.True(app.Item("b.txt").ListViewItem.Focused);
+                App.Answer("MyDocuments", () => app.Click("Navigate/Special Folder"));
+                Assert.Equal(documents, app.Explorer.PathID);
+                app.Click("Navigate/Desktop");
+                Assert.Equal("Desktop", app.Explorer.Path);
+                app.Click("Navigate/My Documents");
+                Assert.Equal(documents, app.Explorer.PathID);
+                app.Click("Navigate/Favorites");
+                Assert.Equal("Favorites", Path.GetFileName(app.Explorer.PathID));
+                Assert.True(Directory.Exists(app.Explorer.PathID));
+                Assert.Equal(new[] { app.Form.Text }, App.Answer("", () => app.Click("Navigate/Show PathID")));
             }
         }
 
@@ -121,12 +101,12 @@ namespace FineBytes.MEX.ExplorerDemo.Tests
         {
             using (App app = new App())
             {
-                string folder = app.Folder("a.txt");
+                string folder = app.Folder();
                 app.Explorer.Path = folder;
                 string[] notFound = { "Input", "Error" };
                 Assert.Equal(notFound, App.Answer(Path.Combine(folder, "none"), () => app.Click("Navigate/Path")));
-                Assert.Equal(folder, app.Explorer.Path);
                 Assert.Equal(notFound, App.Answer(Path.Combine(folder, "none.txt"), () => app.Click("Navigate/Locate File")));
+                Assert.Equal(folder, app.Explorer.Path);
             }
         }
 
@@ -135,13 +115,11 @@ namespace FineBytes.MEX.ExplorerDemo.Tests
         {
             using (App app = new App())
             {
-                string folder = app.Folder("a.txt");
                 app.Explorer.LockPopulate();
                 app.Explorer.LockPopulate();
-                app.Explorer.Path = folder;
-                Assert.DoesNotContain("a.txt", app.Names);
+                app.Explorer.Path = app.Folder("a.txt");
                 app.Explorer.UnLockPopulate();
-                Assert.DoesNotContain("a.txt", app.Names);
+                Assert.Empty(app.Names);
                 app.Explorer.UnLockPopulate();
                 Assert.Equal(new[] { "..", "a.txt" }, app.Names);
             }

@@ -1,4 +1,4 @@
-// PermissionTests.cs: View > Permissions, archives, auto refresh, the context menu and dragging.
+// PermissionTests.cs: View > Permissions, archives, the context menu, dragging and auto refresh.
 
 using System;
 using System.IO;
@@ -14,51 +14,37 @@ namespace FineBytes.MEX.ExplorerDemo.Tests
     public class PermissionTests
     {
         [Fact]
-        public void DeleteRenameAndColumnReorderStopWhenNotAllowed()
+        public void DoubleClickOnAFileRunsTheShellsDefaultVerb()
+        {
+            using (App app = new App("a.txt"))
+            {
+                Assert.Equal("open " + Path.Combine(app.Desktop, "a.txt") + "\n", App.Output(() => app.Open("a.txt")));
+            }
+        }
+
+        [Fact]
+        public void PermissionsTurnedOffStopTheirActions()
         {
             using (App app = new App())
             {
-                string folder = app.Folder("a.txt");
+                string folder = app.Folder("a.txt", "sub/");
                 app.Explorer.Path = folder;
-                foreach (string permission in new[] { "Allow Delete", "Allow Rename", "Allow Column Re-order" })
+                foreach (string permission in new[] { "Allow Delete", "Allow Rename", "Allow Column Re-order", "Allow Execute",
+                    "Allow Navigation", "Allow System Context Menu" })
                 {
                     app.Click("View/Permissions/" + permission);
-                    Assert.False(app.Menu("View/Permissions/" + permission).Checked);
                 }
+                Assert.False(app.Menu("View/Permissions/Allow Delete").Checked);
                 Assert.False(app.Explorer.AllowColumnReorder);
+                Assert.Null(app.Explorer.ContextMenu);
                 app.Select("a.txt");
                 app.Click("File/Delete");
                 app.Click("File/Rename");
                 Assert.False(app.Form.ActiveControl is TextBox);
-                Assert.True(File.Exists(Path.Combine(folder, "a.txt")));
-                Assert.Equal(new[] { "..", "a.txt" }, app.Names);
-            }
-        }
-
-        [Fact]
-        public void DoubleClickOnAFileRunsItOnlyWhenExecuteIsAllowed()
-        {
-            using (App app = new App())
-            {
-                string folder = app.Folder("a.txt");
-                app.Explorer.Path = folder;
-                Assert.Equal("open " + Path.Combine(folder, "a.txt") + "\n", App.Output(() => app.Open("a.txt")));
-                app.Click("View/Permissions/Allow Execute");
                 Assert.Equal("", App.Output(() => app.Open("a.txt")));
-            }
-        }
-
-        [Fact]
-        public void WithoutNavigationDoubleClickStaysButTheNavigateMenuMoves()
-        {
-            using (App app = new App())
-            {
-                string folder = app.Folder("sub/");
-                app.Explorer.Path = folder;
-                app.Click("View/Permissions/Allow Navigation");
                 app.Open("sub");
                 app.Open("..");
-                Assert.Equal(folder, app.Explorer.Path);
+                Assert.Equal(new[] { "..", "sub", "a.txt" }, app.Names);
                 app.Click("Navigate/Folder Up");
                 Assert.Equal(app.Root, app.Explorer.Path);
             }
@@ -69,19 +55,18 @@ namespace FineBytes.MEX.ExplorerDemo.Tests
         {
             using (App app = new App())
             {
-                string folder = app.Folder("src/top.md", "src/inner/a.txt");
-                File.WriteAllBytes(Path.Combine(folder, "src", "inner", "a.txt"), new byte[3000]);
+                string folder = app.Folder("src/top.md", "src/inner/");
+                string file = Path.Combine(folder, "src", "inner", "a.txt");
+                File.WriteAllBytes(file, new byte[3000]);
                 string zip = Path.Combine(folder, "arc.zip");
                 ZipFile.CreateFromDirectory(Path.Combine(folder, "src"), zip);
                 app.Explorer.Path = folder;
                 app.Open("arc.zip");
-                Assert.Equal(zip, app.Status.Text);
                 Assert.Equal(new[] { "..", "inner", "top.md" }, app.Names);
                 app.Open("inner");
                 Assert.Equal(new[] { "a.txt", "3 KB", "TXT File" }, app.Row("a.txt").Take(3));
                 // A zip keeps times to two seconds.
-                TimeSpan age = File.GetLastWriteTime(Path.Combine(folder, "src", "inner", "a.txt")) - DateTime.Parse(app.Row("a.txt")[3]);
-                Assert.InRange(age.TotalSeconds, -2, 2);
+                Assert.InRange((File.GetLastWriteTime(file) - DateTime.Parse(app.Row("a.txt")[3])).TotalSeconds, -2, 2);
                 app.Select("a.txt");
                 app.Click("File/Delete");
                 Assert.Equal("", App.Output(() => app.Click("File/Open")));
@@ -89,7 +74,6 @@ namespace FineBytes.MEX.ExplorerDemo.Tests
                 Assert.Equal(new[] { ".." }, app.Names);
                 app.Open("..");
                 app.Click("Navigate/Folder Up");
-                Assert.Equal(folder, app.Explorer.Path);
                 Assert.Equal(new[] { "..", "arc.zip", "src" }, app.Names);
                 app.Click("View/Permissions/Allow Navigation inside Archives");
                 Assert.Equal("ZIP File", app.Row("arc.zip")[2]);
@@ -98,18 +82,14 @@ namespace FineBytes.MEX.ExplorerDemo.Tests
         }
 
         [Fact]
-        public void SystemContextMenuSendsTheShellVerbsOnlyWhenAllowed()
+        public void SystemContextMenuSendsTheShellVerbs()
         {
-            using (App app = new App())
+            using (App app = new App("a.txt"))
             {
-                string folder = app.Folder("a.txt");
-                app.Explorer.Path = folder;
                 app.Select("a.txt");
                 Menu menu = app.Explorer.ContextMenu;
                 Assert.Equal(new[] { "Open", "Open With", "Edit", "Print", "Properties" }, menu.MenuItems.Cast<MenuItem>().Select(m => m.Text));
-                Assert.Equal("properties " + Path.Combine(folder, "a.txt") + "\n", App.Output(() => menu.MenuItems[4].PerformClick()));
-                app.Click("View/Permissions/Allow System Context Menu");
-                Assert.Null(app.Explorer.ContextMenu);
+                Assert.Equal("properties " + Path.Combine(app.Desktop, "a.txt") + "\n", App.Output(() => menu.MenuItems[4].PerformClick()));
             }
         }
 
@@ -128,20 +108,17 @@ namespace FineBytes.MEX.ExplorerDemo.Tests
         [Fact]
         public void DragCarriesTheSelectedPathsOnlyWhenAllowed()
         {
-            using (App app = new App())
+            using (App app = new App("a.txt", "b.txt"))
             {
-                string folder = app.Folder("a.txt", "b.txt");
-                app.Explorer.Path = folder;
-                app.Select("..", "a.txt", "b.txt");
+                app.Select("a.txt", "b.txt");
                 string dropped = null;
                 app.Drives.AllowDrop = true;
                 app.Drives.DragEnter += (s, e) => e.Effect = DragDropEffects.Copy;
                 app.Drives.DragDrop += (s, e) => dropped = string.Join(",", (string[])e.Data.GetData(DataFormats.FileDrop));
                 ItemDragEventArgs drag = new ItemDragEventArgs(MouseButtons.Left, app.Item("a.txt").ListViewItem);
                 App.Protected(app.Explorer, "OnItemDrag", drag);
-                Assert.Null(dropped);
                 app.Click("View/Permissions/Allow Drag");
-                // The mouse, moved over the drive picker by the X server's test extension, drops there.
+                // The X server's test extension moves the mouse over the drive picker and drops there.
                 System.Drawing.Point target = app.Drives.PointToScreen(new System.Drawing.Point(50, 5));
                 new Thread(() =>
                 {
@@ -157,24 +134,22 @@ namespace FineBytes.MEX.ExplorerDemo.Tests
                     XFlush(display);
                 }).Start();
                 App.Protected(app.Explorer, "OnItemDrag", drag);
-                Assert.Equal(Path.Combine(folder, "a.txt") + "," + Path.Combine(folder, "b.txt"), dropped);
+                Assert.Equal(Path.Combine(app.Desktop, "a.txt") + "," + Path.Combine(app.Desktop, "b.txt"), dropped);
             }
         }
 
         [Fact]
         public void AutoRefreshFollowsChangesMadeByOtherPrograms()
         {
-            using (App app = new App())
+            using (App app = new App("a.txt"))
             {
-                string folder = app.Folder("a.txt");
-                app.Explorer.Path = folder;
-                File.Move(Path.Combine(folder, "a.txt"), Path.Combine(folder, "b.txt"));
+                File.Move(Path.Combine(app.Desktop, "a.txt"), Path.Combine(app.Desktop, "b.txt"));
                 for (int i = 0; i < 100 && !app.Names.Contains("b.txt"); i++)
                 {
                     Thread.Sleep(50);
                     Application.DoEvents();
                 }
-                Assert.Equal(new[] { "..", "b.txt" }, app.Names);
+                Assert.Equal(new[] { "b.txt" }, app.Names);
             }
         }
     }

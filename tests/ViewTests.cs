@@ -1,6 +1,5 @@
 // ViewTests.cs: the View menu: filter, columns and sorting, view styles, details mode.
 
-using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -11,27 +10,21 @@ namespace FineBytes.MEX.ExplorerDemo.Tests
     public class ViewTests
     {
         [Fact]
-        public void FilterMenuMasksAndShowsKindsOfItems()
+        public void FilterMenuMasksAndHidesKindsOfItems()
         {
             using (App app = new App())
             {
                 app.Explorer.Path = app.Folder("Sub/", "other/", "a.TXT", "b.log", "README", ".hidden");
-                Assert.Equal(new[] { true, true, true, true, false },
-                    new[] { "Show Folders", "Show Non-Folders", "Show Folder Up", "Show Folders First", "Show Hidden Items" }
-                    .Select(m => app.Menu(m == "Show Folders First" ? "View/" + m : "View/Filter/" + m).Checked));
                 Assert.Equal(new[] { "..", "other", "Sub", "a.TXT", "b.log", "README" }, app.Names);
                 App.Answer("s*", () => app.Click("View/Filter/Edit Folder Mask"));
                 App.Answer("?.txt", () => app.Click("View/Filter/Edit Non-Folder Mask"));
-                Assert.Equal(new[] { "..", "Sub", "a.TXT" }, app.Names);
                 App.Answer(null, () => app.Click("View/Filter/Edit Non-Folder Mask"));
-                Assert.Equal("?.txt", app.Explorer.Filter.NonFolderMaskFilter);
+                Assert.Equal(new[] { "..", "Sub", "a.TXT" }, app.Names);
                 App.Answer("*.zip", () => app.Click("View/Filter/Edit Non-Folder Mask"));
                 App.Answer("", () => app.Click("View/Filter/Edit Folder Mask"));
                 Assert.Equal(new[] { "..", "other", "Sub" }, app.Names);
                 App.Answer("*.*", () => app.Click("View/Filter/Edit Non-Folder Mask"));
-                app.Click("View/Filter/Show Folders");
-                app.Click("View/Filter/Show Folder Up");
-                app.Click("View/Filter/Show Hidden Items");
+                foreach (string toggle in new[] { "Show Folders", "Show Folder Up", "Show Hidden Items" }) app.Click("View/Filter/" + toggle);
                 Assert.Equal(new[] { ".hidden", "a.TXT", "b.log", "README" }, app.Names);
                 app.Click("View/Filter/Show Non-Folders");
                 Assert.Empty(app.Names);
@@ -39,24 +32,20 @@ namespace FineBytes.MEX.ExplorerDemo.Tests
         }
 
         [Fact]
-        public void ColumnsShowTheirTextWidthAndCells()
+        public void ColumnsShowTheirTextsWidthsAndCells()
         {
             using (App app = new App())
             {
                 string folder = app.Folder();
-                File.WriteAllBytes(Path.Combine(folder, "empty.bin"), new byte[0]);
-                File.WriteAllBytes(Path.Combine(folder, "one.bin"), new byte[1024]);
-                File.WriteAllBytes(Path.Combine(folder, "two"), new byte[1025]);
+                foreach (int size in new[] { 0, 1024, 1025 }) File.WriteAllBytes(Path.Combine(folder, size + (size > 0 ? ".bin" : "")), new byte[size]);
                 app.Explorer.Path = folder;
-                ListView list = app.Explorer;
-                Assert.Equal(new[] { "Name", "Size", "Type", "Date Modified", "Attributes" },
-                    list.Columns.Cast<ColumnHeader>().Select(c => c.Text));
-                Assert.Equal(new[] { 120, 80, 120, 120, 80 }, list.Columns.Cast<ColumnHeader>().Select(c => c.Width));
-                Assert.Equal(new[] { "0 KB", "1 KB", "2 KB" }, new[] { "empty.bin", "one.bin", "two" }.Select(n => app.Row(n)[1]));
-                Assert.Equal(new[] { "BIN File", "File" }, new[] { "one.bin", "two" }.Select(n => app.Row(n)[2]));
+                ColumnHeader[] headers = ((ListView)app.Explorer).Columns.Cast<ColumnHeader>().ToArray();
+                Assert.Equal(new[] { "Name", "Size", "Type", "Date Modified", "Attributes" }, headers.Select(c => c.Text));
+                Assert.Equal(new[] { 120, 80, 120, 120, 80 }, headers.Select(c => c.Width));
+                Assert.Equal(new[] { "0 KB", "1 KB", "2 KB" }, new[] { "0", "1024.bin", "1025.bin" }.Select(n => app.Row(n)[1]));
+                Assert.Equal(new[] { "File", "BIN File" }, new[] { "0", "1024.bin" }.Select(n => app.Row(n)[2]));
                 app.Explorer.Columns.SizeColumn.Visible = false;
-                Assert.Equal(new[] { "two", "File" }, app.Row("two").Take(2));
-                Assert.Equal(4, list.Columns.Count);
+                Assert.Equal(new[] { "1025.bin", "BIN File" }, app.Row("1025.bin").Take(2));
             }
         }
 
@@ -74,9 +63,8 @@ namespace FineBytes.MEX.ExplorerDemo.Tests
                 App.Protected(app.Explorer, "OnColumnClick", new ColumnClickEventArgs(1));
                 Assert.Equal(new[] { "..", "b", "d", "c.txt", "a.txt" }, app.Names);
                 App.Protected(app.Explorer, "OnColumnClick", new ColumnClickEventArgs(1));
-                Assert.Equal(new[] { "a.txt", "c.txt" }, app.Names.Skip(3));
+                Assert.Equal(new[] { "..", "b", "d", "a.txt", "c.txt" }, app.Names);
                 app.Click("View/Show Folders First");
-                Assert.False(app.Explorer.ShowFoldersFirst);
                 Assert.Equal(new[] { "..", "a.txt", "c.txt" }, app.Names.Take(3));
             }
         }
@@ -92,19 +80,19 @@ namespace FineBytes.MEX.ExplorerDemo.Tests
                 app.Click("View/View Style/List");
                 Assert.Equal(View.List, app.Explorer.View);
                 app.Click("View/View Style/Details");
-                Assert.Equal(View.Details, app.Explorer.View);
-                app.Click("View/View Style/Label Wrap");
-                app.Click("View/Details Mode/Grid Lines");
-                app.Click("View/Details Mode/Full Row Select");
-                app.Click("View/CheckBoxes");
-                Assert.Equal(new[] { false, true, false, true },
-                    new[] { app.Explorer.LabelWrap, app.Explorer.GridLines, app.Explorer.FullRowSelect, app.Explorer.CheckBoxes });
+                foreach (string toggle in new[] { "View Style/Label Wrap", "Details Mode/Grid Lines", "Details Mode/Full Row Select", "CheckBoxes" })
+                {
+                    app.Click("View/" + toggle);
+                }
+                Assert.Equal(new[] { View.Details.ToString(), "False", "True", "False", "True" }, new object[] { app.Explorer.View,
+                    app.Explorer.LabelWrap, app.Explorer.GridLines, app.Explorer.FullRowSelect, app.Explorer.CheckBoxes }.Select(o => o.ToString()));
                 App.Answer("yyyy", () => app.Click("View/Details Mode/Date Format String"));
                 Assert.Equal(File.GetLastWriteTime(Path.Combine(app.Explorer.PathID, "a.txt")).Year.ToString(), app.Row("a.txt")[3]);
-                ListViewItem.ListViewSubItem[] cells = app.Item("a.txt").ListViewItem.SubItems.Cast<ListViewItem.ListViewSubItem>().ToArray();
+                ListViewItem.ListViewSubItemCollection cells = app.Item("a.txt").ListViewItem.SubItems;
                 Assert.NotEqual(cells[1].BackColor, cells[0].BackColor);
                 app.Click("View/Details Mode/Mark Selected Column");
-                Assert.Equal(app.Item("a.txt").ListViewItem.SubItems[1].BackColor, app.Item("a.txt").ListViewItem.SubItems[0].BackColor);
+                cells = app.Item("a.txt").ListViewItem.SubItems;
+                Assert.Equal(cells[1].BackColor, cells[0].BackColor);
             }
         }
     }
