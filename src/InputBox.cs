@@ -1,7 +1,5 @@
 // InputBox.cs
 
-using System;
-using System.Drawing;
 using System.Windows.Forms;
 
 namespace FineBytes.MEX.ExplorerDemo

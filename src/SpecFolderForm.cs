@@ -1,7 +1,6 @@
 // SpecFolderForm.cs
 
 using System;
-using System.Drawing;
 using System.Windows.Forms;
 using FineBytes.MEX.Explorer;
 

@@ -1,7 +1,6 @@
 // DriveExplorer.cs
 
 using System;
-using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 

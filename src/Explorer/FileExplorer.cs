@@ -237,6 +237,7 @@ namespace FineBytes.MEX.Explorer
             MoveTo(IOPath.GetDirectoryName(full));
             ExplorerItem item = Items.FirstOrDefault(i => !i.IsUp && i.FullPath == full);
             if (item == null) throw new FileNotFoundException("Not listed", path);
+            SelectedIndices.Clear();
             item.ListViewItem.Selected = true;
             item.ListViewItem.Focused = true;
             item.ListViewItem.EnsureVisible();
