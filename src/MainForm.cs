@@ -604,8 +604,10 @@ namespace FineBytes.MEX.ExplorerDemo
 
         private void mniSpecFolder_Click(object sender, EventArgs e)
         {
-            SpecFolderForm f = new SpecFolderForm(fileExplorer1);
-            f.ShowDialog();
+            using (SpecFolderForm f = new SpecFolderForm(fileExplorer1))
+            {
+                f.ShowDialog();
+            }
         }
 
         /// <summary>
@@ -779,48 +781,56 @@ namespace FineBytes.MEX.ExplorerDemo
 
         private void mniFolderMask_Click(object sender, EventArgs e)
         {
-            InputBox dlg = new InputBox("Enter Folder Mask Filter",
-                fileExplorer1.Filter.FolderMaskFilter);
-            dlg.ShowDialog(this);
-            // Cancel leaves the mask unchanged; any other result, including an empty input, is
-            // applied as the new mask.
-            if (dlg.DialogResult == DialogResult.Cancel) return;
-            fileExplorer1.Filter.FolderMaskFilter = dlg.Input;
+            using (InputBox dlg = new InputBox("Enter Folder Mask Filter",
+                fileExplorer1.Filter.FolderMaskFilter))
+            {
+                dlg.ShowDialog(this);
+                // Cancel leaves the mask unchanged; any other result, including an empty input, is
+                // applied as the new mask.
+                if (dlg.DialogResult == DialogResult.Cancel) return;
+                fileExplorer1.Filter.FolderMaskFilter = dlg.Input;
+            }
         }
 
         private void mniFileMask_Click(object sender, EventArgs e)
         {
-            InputBox dlg = new InputBox("Enter Non-Folder Mask Filter",
-                fileExplorer1.Filter.NonFolderMaskFilter);
-            dlg.ShowDialog(this);
-            if (dlg.DialogResult == DialogResult.Cancel) return;
-            fileExplorer1.Filter.NonFolderMaskFilter = dlg.Input;
+            using (InputBox dlg = new InputBox("Enter Non-Folder Mask Filter",
+                fileExplorer1.Filter.NonFolderMaskFilter))
+            {
+                dlg.ShowDialog(this);
+                if (dlg.DialogResult == DialogResult.Cancel) return;
+                fileExplorer1.Filter.NonFolderMaskFilter = dlg.Input;
+            }
         }
 
         private void mniDateFormat_Click(object sender, EventArgs e)
         {
-            InputBox dlg = new InputBox("Enter Date Column format string",
-                fileExplorer1.DateFormatString);
-            dlg.ShowDialog(this);
-            if (dlg.DialogResult == DialogResult.Cancel) return;
-            fileExplorer1.DateFormatString = dlg.Input;
+            using (InputBox dlg = new InputBox("Enter Date Column format string",
+                fileExplorer1.DateFormatString))
+            {
+                dlg.ShowDialog(this);
+                if (dlg.DialogResult == DialogResult.Cancel) return;
+                fileExplorer1.DateFormatString = dlg.Input;
+            }
         }
 
         private void mniPath_Click(object sender, EventArgs e)
         {
-            InputBox dlg = new InputBox("Enter full path",
-                fileExplorer1.Path);
-            dlg.ShowDialog(this);
-            if (dlg.DialogResult == DialogResult.Cancel) return;
-            try
+            using (InputBox dlg = new InputBox("Enter full path",
+                fileExplorer1.Path))
             {
-                // Setting Path to a folder that does not exist throws; any exception is caught and
-                // reported as a missing path, and the view stays where it was.
-                fileExplorer1.Path = dlg.Input;
-            }
-            catch
-            {
-                MessageBox.Show("Path not found", "Error");
+                dlg.ShowDialog(this);
+                if (dlg.DialogResult == DialogResult.Cancel) return;
+                try
+                {
+                    // Setting Path to a folder that does not exist throws; any exception is caught and
+                    // reported as a missing path, and the view stays where it was.
+                    fileExplorer1.Path = dlg.Input;
+                }
+                catch
+                {
+                    MessageBox.Show("Path not found", "Error");
+                }
             }
         }
 
@@ -837,20 +847,22 @@ namespace FineBytes.MEX.ExplorerDemo
         {
             // The prompt starts empty because the target can be any file or folder, unrelated to
             // the current folder.
-            InputBox dlg = new InputBox("Enter file's or folder's full path",
-                string.Empty);
-            dlg.ShowDialog(this);
-            if (dlg.DialogResult == DialogResult.Cancel) return;
-            try
+            using (InputBox dlg = new InputBox("Enter file's or folder's full path",
+                string.Empty))
             {
-                // LocateFile throws for a path it cannot find; on success focus returns to the
-                // list so the located item is active.
-                fileExplorer1.LocateFile(dlg.Input);
-                fileExplorer1.Focus();
-            }
-            catch
-            {
-                MessageBox.Show("Path not found", "Error");
+                dlg.ShowDialog(this);
+                if (dlg.DialogResult == DialogResult.Cancel) return;
+                try
+                {
+                    // LocateFile throws for a path it cannot find; on success focus returns to the
+                    // list so the located item is active.
+                    fileExplorer1.LocateFile(dlg.Input);
+                    fileExplorer1.Focus();
+                }
+                catch
+                {
+                    MessageBox.Show("Path not found", "Error");
+                }
             }
         }
 
