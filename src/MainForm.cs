@@ -64,7 +64,7 @@ namespace FineBytes.MEX.ExplorerDemo
         private MenuItem mniPath;
         private ContextMenu contextMenu1;
         private MenuItem menuItem1;
-        private MenuItem menuItem2;
+        private MenuItem mniShowPathID;
         private MenuItem menuItem4;
         private MenuItem mniLocate;
         private MenuItem mniProps;
@@ -162,7 +162,7 @@ namespace FineBytes.MEX.ExplorerDemo
             this.mniMyDocs = new System.Windows.Forms.MenuItem();
             this.mniFavorites = new System.Windows.Forms.MenuItem();
             this.menuItem4 = new System.Windows.Forms.MenuItem();
-            this.menuItem2 = new System.Windows.Forms.MenuItem();
+            this.mniShowPathID = new System.Windows.Forms.MenuItem();
             this.contextMenu1 = new System.Windows.Forms.ContextMenu();
             this.menuItem1 = new System.Windows.Forms.MenuItem();
             this.Status = new System.Windows.Forms.StatusBar();
@@ -209,7 +209,7 @@ namespace FineBytes.MEX.ExplorerDemo
             this.mniProps.Click += new System.EventHandler(this.mniProps_Click);
             this.mniClose.Index = 7;
             this.mniClose.Text = "&Close";
-            this.mniClose.Click += new System.EventHandler(this.menuItem1_Click);
+            this.mniClose.Click += new System.EventHandler(this.mniClose_Click);
             this.mniSelection.Index = 1;
             this.mniSelection.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
             this.mniSelectAll,
@@ -370,7 +370,7 @@ namespace FineBytes.MEX.ExplorerDemo
             this.mniMyDocs,
             this.mniFavorites,
             this.menuItem4,
-            this.menuItem2});
+            this.mniShowPathID});
             this.mniNavigate.Text = "&Navigate";
             this.mniNavigate.Popup += new System.EventHandler(this.mniNavigate_Popup);
             this.mniUp.Index = 0;
@@ -398,9 +398,9 @@ namespace FineBytes.MEX.ExplorerDemo
             this.mniFavorites.Click += new System.EventHandler(this.mniFavorites_Click);
             this.menuItem4.Index = 8;
             this.menuItem4.Text = "-";
-            this.menuItem2.Index = 9;
-            this.menuItem2.Text = "Show PathID";
-            this.menuItem2.Click += new System.EventHandler(this.menuItem2_Click);
+            this.mniShowPathID.Index = 9;
+            this.mniShowPathID.Text = "Show PathID";
+            this.mniShowPathID.Click += new System.EventHandler(this.mniShowPathID_Click);
             this.contextMenu1.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
             this.menuItem1});
             this.menuItem1.Index = 0;
@@ -522,7 +522,7 @@ namespace FineBytes.MEX.ExplorerDemo
             mniEdit.Enabled = isSelection;
         }
 
-        private void menuItem1_Click(object sender, EventArgs e)
+        private void mniClose_Click(object sender, EventArgs e)
         {
             Close();
         }
@@ -837,7 +837,7 @@ namespace FineBytes.MEX.ExplorerDemo
         /// <summary>
         /// Shows the PathID of the current folder in a message box titled with the form's caption.
         /// </summary>
-        private void menuItem2_Click(object sender, EventArgs e)
+        private void mniShowPathID_Click(object sender, EventArgs e)
         {
             MessageBox.Show(this,
                 fileExplorer1.PathID, Text);        
